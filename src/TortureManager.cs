@@ -107,8 +107,7 @@ public class TortureManager : MonoBehaviour
 		case TortureState.FadeBlack:
 			m_curFadeOutTimeBlack += Time.deltaTime;
 			perc = m_curFadeOutTimeBlack / m_fadeOutTimeBlack;
-			// The curve is evaluated in seconds, not by the perc computed on the line above.
-			a = m_fadeBlackCurve.Evaluate(m_curFadeOutTimeBlack);
+			a = m_fadeBlackCurve.Evaluate(perc);
 			m_blackFade.color = new Color(0, 0, 0, a);
 			if (m_curFadeOutTimeBlack >= m_fadeOutTimeBlack)
 			{
