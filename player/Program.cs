@@ -55,7 +55,7 @@ public static class Program
 			if (tool == TortureTool.None)
 				tm.SetActiveTool();
 			else
-				Array.Find(GameObject.FindGameObjectsWithTag("Tool"), _go => _go.GetComponent<ButtonTool>().m_tool == tool).GetComponent<ButtonTool>().OnClick();
+				Tool(tool).OnClick();
 			return null;
 		case "hit":
 		case "hover":
@@ -100,6 +100,17 @@ public static class Program
 		return _name != null && Enum.IsDefined(typeof(T), _name) && Enum.TryParse(_name, out _value);
 	}
 
+	public static ButtonTool Tool(TortureTool _tool)
+	{
+		return Array.Find(GameObject.FindGameObjectsWithTag("Tool"), _go => _go.GetComponent<ButtonTool>().m_tool == _tool).GetComponent<ButtonTool>();
+	}
+
+	// Index of the first active object, or -1.
+	public static int Shown(GameObject[] _gos)
+	{
+		return Array.FindIndex(_gos, _go => _go.activeSelf);
+	}
+
 	public static BodyPart Part(Victim _v, TorturePart _part)
 	{
 		switch (_part)
@@ -129,11 +140,11 @@ public static class Program
 		if (ex.gameObject.activeSelf)
 		{
 			string bg = ex.m_bgGood.activeSelf ? "good" : ex.m_bgNeutral.activeSelf ? "neutral" : ex.m_bgBad.activeSelf ? "bad" : "-";
-			Console.WriteLine($"executioner portrait {Array.FindIndex(ex.m_portraits, _go => _go.activeSelf)} | background {bg}");
+			Console.WriteLine($"executioner portrait {Shown(ex.m_portraits)} | background {bg}");
 		}
 		if (v.gameObject.activeSelf)
 		{
-			Console.WriteLine($"victim {v.m_sexe} set {v.m_victimeNb} face {Array.FindIndex(v.m_curPortraitGo, _go => _go.activeSelf)} | health {v.m_curHealth:0.##}/{v.m_health:0.##}");
+			Console.WriteLine($"victim {v.m_sexe} set {v.m_victimeNb} face {Shown(v.m_curPortraitGo)} | health {v.m_curHealth:0.##}/{v.m_health:0.##}");
 			string parts = "parts";
 			foreach (TorturePart p in Enum.GetValues<TorturePart>())
 			{

@@ -39,26 +39,16 @@ public class GameTests
 		Assert.Equal(_state, m_tm.m_state);
 	}
 
-	static ButtonTool Tool(TortureTool _tool)
-	{
-		return Array.Find(GameObject.FindGameObjectsWithTag("Tool"), _go => _go.GetComponent<ButtonTool>().m_tool == _tool).GetComponent<ButtonTool>();
-	}
-
 	// Runs the intro, gives the victim a known health and picks a tool of known damage.
 	ButtonTool Ready(float _health, float _damage)
 	{
 		WaitFor(TortureState.Choose);
 		m_victim.m_health = _health;
 		m_victim.m_curHealth = _health;
-		ButtonTool bt = Tool(TortureTool.Hammer);
+		ButtonTool bt = Program.Tool(TortureTool.Hammer);
 		bt.m_damage = _damage;
 		bt.OnClick();
 		return bt;
-	}
-
-	static int Shown(GameObject[] _gos)
-	{
-		return Array.FindIndex(_gos, _go => _go.activeSelf);
 	}
 
 	static void AssertTint(Vector3 _rgb, Color _c)
@@ -110,7 +100,7 @@ public class GameTests
 			for (int i = 0; i < 4; i++)
 			{
 				Assert.Equal(i == m_victim.m_victimeNb - 1, sets[i].activeSelf);
-				Assert.Equal(0, Shown(faces[i]));
+				Assert.Equal(0, Program.Shown(faces[i]));
 			}
 			Assert.Same(faces[m_victim.m_victimeNb - 1], m_victim.m_curPortraitGo);
 			foreach (TorturePart p in Enum.GetValues<TorturePart>())
@@ -121,8 +111,8 @@ public class GameTests
 	[Fact]
 	public void ClickedToolBecomesActiveAndOthersAreDeselected()
 	{
-		ButtonTool acid = Tool(TortureTool.Acid);
-		ButtonTool hammer = Tool(TortureTool.Hammer);
+		ButtonTool acid = Program.Tool(TortureTool.Acid);
+		ButtonTool hammer = Program.Tool(TortureTool.Hammer);
 		acid.OnClick();
 		hammer.OnClick();
 		Assert.Same(hammer, m_tm.m_activeTool);
@@ -178,7 +168,7 @@ public class GameTests
 		{
 			m_victim.m_curHealth = healths[i];
 			Application.RunFrame(c_frame);
-			Assert.Equal(faces[i], Shown(m_victim.m_curPortraitGo));
+			Assert.Equal(faces[i], Program.Shown(m_victim.m_curPortraitGo));
 			Assert.Same(slots[faces[i]], m_victim.m_curFeedback);
 		}
 
@@ -186,7 +176,7 @@ public class GameTests
 		m_victim.m_torso.OnClick();
 		Application.RunFrame(c_frame);
 		Feedback f = m_victim.m_feedback3;
-		Assert.Equal(2, Shown(m_victim.m_curPortraitGo));
+		Assert.Equal(2, Program.Shown(m_victim.m_curPortraitGo));
 		Assert.True(f.m_isActive && f.m_textObj.gameObject.activeSelf);
 		Assert.Contains(f.m_textObj.text, f.m_texts);
 		Wait(0.8f);
@@ -244,8 +234,8 @@ public class GameTests
 		{
 			m_ex.m_sanity = sanity[i];
 			Application.RunFrame(c_frame);
-			Assert.Equal(portrait[i], Shown(m_ex.m_portraits));
-			Assert.Equal(background[i], Shown(new[] { m_ex.m_bgGood, m_ex.m_bgNeutral, m_ex.m_bgBad }));
+			Assert.Equal(portrait[i], Program.Shown(m_ex.m_portraits));
+			Assert.Equal(background[i], Program.Shown(new[] { m_ex.m_bgGood, m_ex.m_bgNeutral, m_ex.m_bgBad }));
 		}
 	}
 
