@@ -110,6 +110,7 @@ public class Victim : MonoBehaviour
 				m_curPortraitGo[1].SetActive(false);
 				m_curPortraitGo[2].SetActive(false);
 				m_curPortraitGo[3].SetActive(true);
+				m_curPortrait = 3;
 				m_curFeedback = m_feedback4;
 		}
 		else
